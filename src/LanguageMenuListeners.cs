@@ -1,0 +1,74 @@
+using UnityEngine;
+
+/// <summary>
+/// Each button sets the game language by index into GameConstants.lang, in English, French,
+/// Chinese, Arabic, Spanish, German, Japanese, Russian, Italian, Portuguese and Korean order.
+/// </summary>
+public class LanguageMenuListeners : MonoBehaviour {
+	int langValue;
+
+	public UILabel testText;
+
+	// Use this for initialization
+	void Start () {
+		MenuManager.state = MenuManager.MenuState.LANGUAGE_MENU;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+	public void englishBtn()
+	{
+		// The index must stay below the length of lang, or this throws.
+		Localization.language = GameConstants.lang [0];
+	}
+	
+	public void frenchBtn()
+	{
+		Localization.language = GameConstants.lang [1];
+	}
+	public void chineseBtn()
+	{
+		Localization.language = GameConstants.lang [2];
+	}
+	public void arabicBtn()
+	{
+		Localization.language = GameConstants.lang [3];
+	}
+	public void spanishBtn()
+	{
+		Localization.language = GameConstants.lang [4];
+	}
+	public void germanBtn()
+	{
+		Localization.language = GameConstants.lang [5];
+	}
+	public void japaneseBtn()
+	{
+		Localization.language = GameConstants.lang [6];
+	}
+	public void russianBtn()
+	{
+		Localization.language = GameConstants.lang [7];
+	}
+	public void italianBtn()
+	{
+		Localization.language = GameConstants.lang [8];
+	}
+	public void portugueseBtn()
+	{
+		Localization.language = GameConstants.lang [9];
+	}
+	public void koreanBtn()
+	{
+		Localization.language = GameConstants.lang [10];
+	}
+	public void BackBtn()
+	{
+		MenuManager.state = MenuManager.MenuState.MAIN_MENU;
+		ControllerScript.LoadMainMenuScene ();
+	}
+	public void changeFont()
+	{
+	}
+}
