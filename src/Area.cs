@@ -55,7 +55,7 @@ public class Area : MonoBehaviour {
 
 		// The ball leaving the area sends the keeper home only if he does not own it and is over 1
 		// unit from home.
-		if (coll.gameObject.tag == "Ball" && ball.owner != goalkeeper && RelativeWaypointPosition.magnitude > 1.0f) {
+		if (coll.gameObject.tag == "Ball" && ball.owner != goalkeeper.gameObject && RelativeWaypointPosition.magnitude > 1.0f) {
 
 
 			if(coreGame.GetState() == CoreGame.InGameState.PLAYING)

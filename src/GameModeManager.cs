@@ -62,7 +62,7 @@ public class GameModeManager : MonoBehaviour
 
         // A repeated team or the player's own team is rejected and the draw retried by recursion,
         // which ends only once four distinct opponents are found among those nine.
-        if (tornamentPlayingTeams.Contains(ranTeam) == false && !ranTeam.Equals(ControllerScript.team1))
+        if (tornamentPlayingTeams.Contains(ranTeam) == false && !ranTeam.Equals(ControllerScript.team1Name))
         {
             tornamentPlayingTeams.Add(ranTeam);
             Debug.Log(ControllerScript.team1 + " VS " + ranTeam);

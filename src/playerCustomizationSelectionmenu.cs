@@ -321,7 +321,7 @@ public class playerCustomizationSelectionmenu : MonoBehaviour
             {
                 this.playerShirt.mainTexture = Resources.Load("Textures/Leagues/Shirts/Shirt_" + this.buttonNumber) as Texture2D;
             }
-            GameConstants.savePlayerShirt(this.buttonNumber);
+            GameConstants.savePlayerShirt(this.uniformPack2.activeInHierarchy ? this.buttonNumber + 6 : this.buttonNumber);
         }
         else if (customMenuState == customPlayerMenuState.SHOES_MENU)
         {

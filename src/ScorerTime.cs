@@ -1,0 +1,10 @@
+/// <summary>
+/// The match clock.
+/// </summary>
+public class ScorerTime
+{
+    /// <summary>
+    /// Seconds played.
+    /// </summary>
+    public float timeMatch;
+}
