@@ -13,6 +13,11 @@ public class FlagScript : MonoBehaviour
         share = this;
     }
 
+    void Start()
+    {
+        updateFlags();
+    }
+
     public void updateFlags()
     {
         team1Flag.spriteName = ControllerScript.team1Name;

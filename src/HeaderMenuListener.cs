@@ -120,9 +120,8 @@ public class HeaderMenuListener : MonoBehaviour {
 	}
 
 	public void EditPlayerButtonClicked(){
-		// The tag "mainmenu" differs from "MainMenu" above, and tags are case-sensitive.
-		if(GameObject.FindGameObjectWithTag("mainmenu")!=null){
-			Destroy (GameObject.FindGameObjectWithTag ("mainmenu"));	
+		if(GameObject.FindGameObjectWithTag("MainMenu")!=null){
+			Destroy (GameObject.FindGameObjectWithTag ("MainMenu"));	
 		}
 		MenuManager.subState = MenuManager.SubMenuState.MAIN_MENU;
 		if (GameObject.FindGameObjectWithTag("playerCustomMenu") == null) {

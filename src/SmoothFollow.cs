@@ -69,6 +69,8 @@ public class SmoothFollow : MonoBehaviour {
 					
 					// Set the height of the camera
 					transform.position = new Vector3 (transform.position.x, currentHeight, transform.position.z);
+
+					transform.LookAt (target, Vector3.up);
 					}
 
 				}

@@ -58,6 +58,7 @@ public class TutorialMenuManager : MonoBehaviour {
 		instructionLabel.text="Great!!!";
 		instructionLabel.GetComponent<UILocalize>().key=instructionLabel.text;
 		Localization.LoadAndSelect(Localization.language);
+		instructionLabel.GetComponent<TypewriterEffect>().ResetToBeginning();
 		animateLabel();
 		Invoke("startForCross",delayBetweenNextAction);
 	

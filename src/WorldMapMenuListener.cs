@@ -326,8 +326,8 @@ public class WorldMapMenuListener : MonoBehaviour
 
     public void watchVideoButton()
     {
-        // Subscribes to a static event; the dialog clears every subscriber on close, but a confirm
-        // leaves this handler attached, so later dialogs would call it again.
+        // Subscribes to a static event; the handler unsubscribes itself on confirm, and the dialog
+        // clears every subscriber on close.
         AlertDialogManager.AlertDialogConfirmButtonClicked += AlertDialogConfirmButtonClicked;
         AlertDialogManager.descriptionText = "Are you really want to unlock level by watching video ad?";
         AlertDialogManager.enableCloseButton = true;
@@ -337,6 +337,7 @@ public class WorldMapMenuListener : MonoBehaviour
 
     void AlertDialogConfirmButtonClicked()
     {
+        AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmButtonClicked;
         // The reward state tells the ad flow to unlock a map level when the video completes.
         GameConstants.rewardCurrentState = GameConstants.AdRewardStates.MapLevel;
         // The AdController is looked up on the object tagged "UI"; if there is none, no ad is

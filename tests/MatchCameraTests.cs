@@ -184,6 +184,12 @@ public class MatchCameraTests : Fresh
         camera.position = new Vector3(0, 5, -30);
         Host.Step();
         Near(new Vector3(6, 5, 2), camera.position);
+
+        pitch.players[1].transform.Rotate(0, 90, 0);
+        camera.position = new Vector3(6, 20, -30);
+        Steps(300);
+        Near(new Vector3(-4, 5, 12), camera.position);
+        LooksAt(pitch.players[1].transform.position, camera);
     }
 
     [Fact]

@@ -130,7 +130,9 @@ public class MenuProgressTests : MenuTest
         {
             tutorial.gameObject.SendMessage(move);
             Equal("Great!!!", prompt.key);
-            Steps(180);
+            Steps(60);
+            Equal("Great!!!", tutorial.instructionLabel.text);
+            Steps(120);
             Equal(next, prompt.key);
             True(shown.activeSelf);
         }

@@ -163,6 +163,9 @@ public class MenuScreenTests : MenuTest
     public void VersusGymHidesItGymBackShowsItStartOpensNameList()
     {
         var versus = Versus(Mode.WORLDMAP, 4);
+        Host.Step();
+        var flags = versus.GetComponentInChildren<FlagScript>();
+        Equal(new[] { "GER", "COL" }, new[] { flags.team1Flag.spriteName, flags.team2Flag.spriteName });
         True(versus.pointer.activeSelf);
         versus.openPlayerSubstitutionMenu();
         var gym = Find<PlayerGymMenuScript>();
@@ -225,6 +228,8 @@ public class MenuScreenTests : MenuTest
         All(map.regionTeams, t => False(t.activeSelf));
         map.SelectContinent(Continent(map, 1));
         Equal("win against all the team of current region to unlock me.", Find<AlertDialogManager>().descriptionLabel.text);
+        Find<AlertDialogManager>().okButtonClicked();
+        Single(ads.requests);
         True(map.continentParent.activeSelf);
         map.backButtonClicked();
         Host.Step();
@@ -319,14 +324,16 @@ public class MenuScreenTests : MenuTest
         Equal(new[] { AdConstants.States.OnRewarded, AdConstants.States.OnMoreGames }, ads.requests);
         Equal(GameConstants.AdRewardStates.Header, GameConstants.rewardCurrentState);
         StoreMenuListener.state = StoreMenuListener.StoreMenuState.QUICK_BUY;
+        Scenes.Blank("MainMenu", "MainMenu");
         for (int i = 0; i < 2; i++)
         {
             header.addCoinsButtonClicked();
             header.settingsButtonClicked();
             header.EditPlayerButtonClicked();
         }
+        Host.Step();
         Equal(StoreMenuListener.StoreMenuState.SELF_BUY, StoreMenuListener.state);
-        Equal(new[] { 1, 1, 1 }, new[] { "StoreMenu", "settingMenu", "playerCustomMenu" }.Select(tag => GameObject.FindGameObjectsWithTag(tag).Length));
+        Equal(new[] { 1, 1, 1, 0 }, new[] { "StoreMenu", "settingMenu", "playerCustomMenu", "MainMenu" }.Select(tag => GameObject.FindGameObjectsWithTag(tag).Length));
     }
 
     [Theory]
