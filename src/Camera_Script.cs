@@ -253,7 +253,7 @@ public class Camera_Script : MonoBehaviour
                 else if (ball.lastBallOwner.tag != "PlayerTeam1" && !coregame.isHalfTime && coregame.scoredbylocal)
                 {
                     PlayerScored = GameObject.FindGameObjectWithTag("PlayerTeam1");
-                    transform.position = new Vector3(PlayerScored.transform.position.x, PlayerScored.transform.position.y + 2.5f, PlayerScored.transform.position.z + 6);
+                    transform.position = new Vector3(PlayerScored.transform.position.x, PlayerScored.transform.position.y + 2.5f, PlayerScored.transform.position.z - 6);
                     transform.LookAt(PlayerScored.transform.position);
                     hideAllPlayers();
                 }
@@ -421,6 +421,7 @@ public class Camera_Script : MonoBehaviour
     /// </summary>
     public void changeCamera()
     {
+        prev_state = state;
         if (state == Camera_State.NEAR)
         {
             normalOffset = new Vector3(15, 3, 0);
@@ -430,14 +431,14 @@ public class Camera_Script : MonoBehaviour
 
         else if (state == Camera_State.NORMAL)
         {
-            normalOffset = new Vector3(10, -1, 0);
+            normalOffset = new Vector3(17, 3, 0);
             targetOffsetPos = normalOffset;
             state = Camera_State.FAR;
         }
 
         else if (state == Camera_State.FAR)
         {
-            normalOffset = new Vector3(17, 3, 0);
+            normalOffset = new Vector3(10, -1, 0);
             targetOffsetPos = normalOffset;
             state = Camera_State.NEAR;
         }
@@ -448,9 +449,6 @@ public class Camera_Script : MonoBehaviour
             targetOffsetPos = normalOffset;
             state = Camera_State.NEAR;
         }
-        // prev_state always ends up equal to the new state, so it never holds the state before the
-        // change.
-        prev_state = state;
     }
 
 

@@ -117,7 +117,7 @@ public class GameConstants
     }
 
     /// <summary>
-    /// The defence value is the saved performance, which the customization menu shows as current.
+    /// The defence value is the saved performance, which getPerformance averages with speed and attack.
     /// </summary>
     public static void loadAllPlayerGymValues()
     {

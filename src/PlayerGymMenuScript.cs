@@ -67,10 +67,8 @@ public class PlayerGymMenuScript : MonoBehaviour
     {
         GameConstants.loadAllPlayerGymValues();
         MenuManager.state = MenuManager.MenuState.PLAYER_GYM_MENU;
-        // Set from the current name before loadMySelectedTeam runs. Update corrects it if the load
-        // changes the name.
-        this.playerName.text = string.Empty + ControllerScript.team1Name;
         GameConstants.loadMySelectedTeam();
+        this.playerName.text = string.Empty + ControllerScript.team1Name;
         this.playerNationality.spriteName = ControllerScript.team1Name;
         this.player_current_staminaValue.text = string.Empty + GameConstants.PLAYER_SPEED_VALUE;
         if (GameConstants.PLAYER_SPEED_VALUE != 90f)

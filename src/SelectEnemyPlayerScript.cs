@@ -107,10 +107,9 @@ public class SelectEnemyPlayerScript: MonoBehaviour
         }
         else if (GameModeManager.mode == GameModeManager.GameMode.MAP)
         {
-            playerNum = GameConstants.MapLevelNo;
+            // Levels above 11 wrap with %12, so the flag, the name and the stored opponent agree.
+            playerNum = GameConstants.MapLevelNo % 12;
             team2Flag.spriteName = ControllerScript.getTeamNameInt(playerNum);
-            // The name wraps with %12 but the flag uses the raw level number, so above 11 they can
-            // point at different teams.
             team2Name.text = ControllerScript.getTeamNameInt(playerNum%12);
             RankLabel.text = "" + playerNum;
             InstantiateEnemy();
@@ -474,8 +473,8 @@ public class SelectEnemyPlayerScript: MonoBehaviour
     public void ChangeTeamDown()
     {
         checkRegionLimit();
-        // Lowest index reached going down is 1; from 1 it wraps to the last index.
-        if (opponentTeamNumber > 1)
+        // Lowest index reached going down is 0; from 0 it wraps to the last index.
+        if (opponentTeamNumber > 0)
         {
             opponentTeamNumber--;
         }

@@ -106,8 +106,8 @@ public class playerCustomizationSelectionmenu : MonoBehaviour
         this.playerShirt.mainTexture = Resources.Load("Textures/Leagues/Shirts/Shirt_" + GameConstants.loadPlayerShirt()) as Texture2D;
         this.playerSkin.mainTexture = Resources.Load("Textures/Skins/Skin_" + GameConstants.loadPlayerSkin()) as Texture2D;
         this.playerShoes.mainTexture = Resources.Load("Textures/Shoes/Shoe_" + GameConstants.loadPlayerShoes()) as Texture2D;
-        this.player_current_performance.text = string.Empty + GameConstants.PLAYER_DEFENCE_VALUE + "%";
-        this.currentPerformance.value = GameConstants.PLAYER_DEFENCE_VALUE / 100f;
+        this.player_current_performance.text = string.Empty + GameConstants.PLAYER_PERFORMANCE_VALUE + "%";
+        this.currentPerformance.value = GameConstants.PLAYER_PERFORMANCE_VALUE / 100f;
         // Ninety is the cap. At the cap there is nothing left to buy, so the buy button's parent
         // is destroyed rather than pointing past the price table.
         if (GameConstants.PLAYER_PERFORMANCE_VALUE != 90f)

@@ -143,8 +143,8 @@ public class MatchCameraTests : Fresh
         Camera_Script script = pitch.camera;
         (View from, View to, Vector3 offset)[] cycle =
         {
-            (View.NORMAL, View.FAR, new Vector3(10, -1, 0)),
-            (View.FAR, View.NEAR, new Vector3(17, 3, 0)),
+            (View.NORMAL, View.FAR, new Vector3(17, 3, 0)),
+            (View.FAR, View.NEAR, new Vector3(10, -1, 0)),
             (View.NEAR, View.NORMAL, new Vector3(15, 3, 0)),
             (View.BACK_VIEW, View.NEAR, new Vector3(15, 2, 0)),
         };

@@ -90,6 +90,7 @@ public class MenuScreenTests : MenuTest
     [InlineData(Mode.WORLDCUP, 6, "USA", "wcGroupStage")]
     [InlineData(Mode.LEAGUE, 3, "ITA", "LeaguaeLevelsMenu")]
     [InlineData(Mode.MAP, 7, "PER", "WorldMapMenu")]
+    [InlineData(Mode.MAP, 12, "BRA", "WorldMapMenu")]
     public void VersusShowsEachModesOpponentAndSkillsAndBackOpensItsMenu(Mode mode, int number, string opponent, string back)
     {
         var versus = Versus(mode, number);
