@@ -300,11 +300,11 @@ public class Ball : MonoBehaviour {
 				player.GetComponent<Player>().SetState(Player.Player_State.MOVE_AUTOMATIC);
 				// Local-space magnitude equals world distance only while the ball's scale is 1;
 				// rotation does not change it.
-				Vector3 relativePositionX = transform.InverseTransformPoint(player.transform.position);
-				float distanceX = relativePositionX.magnitude;
-				if(distanceX<distanceToNearestPlayer)
+				Vector3 relativePosition = transform.InverseTransformPoint(player.transform.position);
+				float distance = relativePosition.magnitude;
+				if(distance<distanceToNearestPlayer)
 				{
-					distanceToNearestPlayer = distanceX;
+					distanceToNearestPlayer = distance;
 					nearestPlayer = player;
 				}
 			}
@@ -327,11 +327,11 @@ public class Ball : MonoBehaviour {
 
             if (player.activeInHierarchy && !ply.temporallyUnselectable)
 			{
-				Vector3 relativePositionX = transform.InverseTransformPoint(player.transform.position);
-				float distanceX = relativePositionX.magnitude;
-				if(distanceX<distanceToNearestPlayer)
+				Vector3 relativePosition = transform.InverseTransformPoint(player.transform.position);
+				float distance = relativePosition.magnitude;
+				if(distance<distanceToNearestPlayer)
 				{
-					distanceToNearestPlayer = distanceX;
+					distanceToNearestPlayer = distance;
 					nearestPlayer = player;
 				}
 			}
@@ -341,11 +341,11 @@ public class Ball : MonoBehaviour {
 				Player ply = player.GetComponent<Player>();
 				if (!ply.temporallyUnselectable)
 				{
-					Vector3 relativePositionX = transform.InverseTransformPoint(player.transform.position);
-					float distanceX = relativePositionX.magnitude;
-					if(distanceX<distanceToNearestPlayer)
+					Vector3 relativePosition = transform.InverseTransformPoint(player.transform.position);
+					float distance = relativePosition.magnitude;
+					if(distance<distanceToNearestPlayer)
 					{
-						distanceToNearestPlayer = distanceX;
+						distanceToNearestPlayer = distance;
 						nearestPlayer = player;
 					}
 				}

@@ -90,11 +90,11 @@ public class Camera_Script : MonoBehaviour
 
                             // Back view sits 15 units behind and 7 above the carrier along its own
                             // facing, so the view swings whenever the carrier turns.
-                            Vector3 h = ball.owner.transform.position - ball.owner.transform.forward * 15 + ball.owner.transform.up * 7;
+                            Vector3 cameraPosition = ball.owner.transform.position - ball.owner.transform.forward * 15 + ball.owner.transform.up * 7;
                             // A fixed Lerp factor of 0.75 per frame is frame-rate dependent: at
                             // higher frame rates the camera closes the gap faster in wall-clock
                             // time.
-                            transform.position = Vector3.Lerp(transform.position, h, 0.75f);
+                            transform.position = Vector3.Lerp(transform.position, cameraPosition, 0.75f);
                             transform.LookAt(target);
                         }
 
@@ -200,8 +200,8 @@ public class Camera_Script : MonoBehaviour
                 if (owner)
                 {
 
-                    Vector3 h = owner.transform.position - owner.transform.forward * 6.5f + owner.transform.up * 2.3f;
-                    transform.position = h;
+                    Vector3 cameraPosition = owner.transform.position - owner.transform.forward * 6.5f + owner.transform.up * 2.3f;
+                    transform.position = cameraPosition;
                     transform.LookAt(target);
                 }
             }
@@ -214,8 +214,8 @@ public class Camera_Script : MonoBehaviour
                 {
 
                     // Throw-ins sit farther back than corners: 10 behind and 3 up.
-                    Vector3 h = owner.transform.position - owner.transform.forward * 10 + owner.transform.up * 3;
-                    transform.position = h;
+                    Vector3 cameraPosition = owner.transform.position - owner.transform.forward * 10 + owner.transform.up * 3;
+                    transform.position = cameraPosition;
                     transform.LookAt(target);
                 }
             }
@@ -386,12 +386,10 @@ public class Camera_Script : MonoBehaviour
 
     void PrepareToKickOffCameraPosition()
     {
-        // The local variable named ball holds the first PlayerTeam1 object and hides the ball
-        // field.
-        GameObject ball = GameObject.FindGameObjectWithTag("PlayerTeam1");
-        if (ball != null)
+        GameObject player = GameObject.FindGameObjectWithTag("PlayerTeam1");
+        if (player != null)
         {
-            transform.LookAt(ball.transform, Vector3.up);
+            transform.LookAt(player.transform, Vector3.up);
         }
         StartCoroutine("WaitAndPrint", 2.2f);
 

@@ -224,8 +224,8 @@ public class GameConstants
         leaguaePlayingTeams = new ArrayList();
         foreach (string row in PlayerPrefs.GetString("leaguaeTeams").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
         {
-            string[] f = row.Split(',');
-            leaguaePlayingTeams.Add(new leaguaeTeam(f[0], int.Parse(f[1]), int.Parse(f[2]), bool.Parse(f[3]), int.Parse(f[4]), int.Parse(f[5]), int.Parse(f[6]), bool.Parse(f[7])));
+            string[] fields = row.Split(',');
+            leaguaePlayingTeams.Add(new leaguaeTeam(fields[0], int.Parse(fields[1]), int.Parse(fields[2]), bool.Parse(fields[3]), int.Parse(fields[4]), int.Parse(fields[5]), int.Parse(fields[6]), bool.Parse(fields[7])));
         }
     }
 

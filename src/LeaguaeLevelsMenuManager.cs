@@ -40,16 +40,16 @@ public class LeaguaeLevelsMenuManager : MonoBehaviour
             leaguaeTeam currentTeam = (leaguaeTeam)GameConstants.leaguaePlayingTeams[i];
             leaguaeTeamsRankingArray[i].GetComponentInChildren<UISprite>().spriteName = currentTeam.name;
             // The row's labels must come back in the order wins, losses, draws, points, name.
-            UILabel[] stattusLabels = leaguaeTeamsRankingArray[i].GetComponentsInChildren<UILabel>();
-            stattusLabels[0].text = currentTeam.win + "";
-            stattusLabels[1].text = currentTeam.lose + "";
-            stattusLabels[2].text = currentTeam.draw + "";
-            stattusLabels[3].text = currentTeam.pointss + "";
-            stattusLabels[4].text = currentTeam.name + "";
+            UILabel[] statusLabels = leaguaeTeamsRankingArray[i].GetComponentsInChildren<UILabel>();
+            statusLabels[0].text = currentTeam.win + "";
+            statusLabels[1].text = currentTeam.lose + "";
+            statusLabels[2].text = currentTeam.draw + "";
+            statusLabels[3].text = currentTeam.pointss + "";
+            statusLabels[4].text = currentTeam.name + "";
             // The player's row shows the club name instead of the team sprite name.
             if ((leaguaeTeamsRankingArray[i].GetComponentInChildren<UISprite>().spriteName == ControllerScript.team1Name))
             {
-                stattusLabels[4].text = GameConstants.getClubName();
+                statusLabels[4].text = GameConstants.getClubName();
             }
         }
         // Surplus rows beyond the team count are hidden.
@@ -63,11 +63,11 @@ public class LeaguaeLevelsMenuManager : MonoBehaviour
 
         for (int i = 0; i < GameConstants.leaguaePlayingTeams.Count; i++)
         {
-            leaguaeTeam teamTemp = (leaguaeTeam)GameConstants.leaguaePlayingTeams[i];
+            leaguaeTeam team = (leaguaeTeam)GameConstants.leaguaePlayingTeams[i];
             // The team whose matchNumber equals the current match number is marked as playing.
-            if (teamTemp.matchNumber == GameConstants.leaguaeMatchNumber)
+            if (team.matchNumber == GameConstants.leaguaeMatchNumber)
             {
-                teamTemp.playing = true;
+                team.playing = true;
                 break;
             }
         }
@@ -134,8 +134,8 @@ public class LeaguaeLevelsMenuManager : MonoBehaviour
 
         // The player's team takes matchNumber 10, outside the 0 to 8 range given to opponents, so
         // it is never picked as the current match.
-        leaguaeTeam temp = new leaguaeTeam(ControllerScript.team1Name, 0, 10, true, 0, 0, 0, false);
-        GameConstants.leaguaePlayingTeams.Add(temp);
+        leaguaeTeam playerTeam = new leaguaeTeam(ControllerScript.team1Name, 0, 10, true, 0, 0, 0, false);
+        GameConstants.leaguaePlayingTeams.Add(playerTeam);
 
         teamsName = reshuffle(teamsName);
 
@@ -148,8 +148,8 @@ public class LeaguaeLevelsMenuManager : MonoBehaviour
             {
                 i = i + 1;
             }
-            leaguaeTeam tempp = new leaguaeTeam(teamsName[i], 0, j, false, 0, 0, 0, false);
-            GameConstants.leaguaePlayingTeams.Add(tempp);
+            leaguaeTeam opponentTeam = new leaguaeTeam(teamsName[i], 0, j, false, 0, 0, 0, false);
+            GameConstants.leaguaePlayingTeams.Add(opponentTeam);
             i = i + 1;
         }
 

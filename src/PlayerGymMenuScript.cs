@@ -50,8 +50,8 @@ public class PlayerGymMenuScript : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag("UI");
-        if (gameObject != null)
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
+        if (ui != null)
         {
             AdConstants.currentState = AdConstants.States.OnPause;
             GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();

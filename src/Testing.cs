@@ -7,14 +7,14 @@ public class Testing : MonoBehaviour {
 	/// </summary>
 	public static bool testing = true;
 	GameObject goalkeeper;
-	GameObject oppnonentGoalkeeper;
+	GameObject opponentGoalkeeper;
 	public CoreGame coreGame;
 
 	void Start () {
 
 		// A hides both keepers and S shows them again; both must exist with these tags.
 		goalkeeper = GameObject.FindGameObjectWithTag ("GoalKeeper");
-		oppnonentGoalkeeper = GameObject.FindGameObjectWithTag ("GoalKeeper_Opponent");
+		opponentGoalkeeper = GameObject.FindGameObjectWithTag ("GoalKeeper_Opponent");
 
 	}
 
@@ -24,12 +24,12 @@ public class Testing : MonoBehaviour {
 
 			if (Input.GetKeyUp (KeyCode.A)) {
 				goalkeeper.SetActive (false);
-				oppnonentGoalkeeper.SetActive (false);
+				opponentGoalkeeper.SetActive (false);
 			}
 
 			if (Input.GetKeyUp (KeyCode.S)) {
 				goalkeeper.SetActive (true);
-				oppnonentGoalkeeper.SetActive (true);
+				opponentGoalkeeper.SetActive (true);
 			}
 
 			if (Input.GetKeyUp (KeyCode.D)) {

@@ -342,11 +342,11 @@ public class WorldMapMenuListener : MonoBehaviour
         GameConstants.rewardCurrentState = GameConstants.AdRewardStates.MapLevel;
         // The AdController is looked up on the object tagged "UI"; if there is none, no ad is
         // started and nothing changes.
-        GameObject temp = GameObject.FindGameObjectWithTag("UI");
-        if (temp != null)
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
+        if (ui != null)
         {
             AdConstants.currentState = AdConstants.States.OnRewarded;
-            temp.GetComponent<AdController>().ChangeState();
+            ui.GetComponent<AdController>().ChangeState();
         }
     }
     /// <summary>
