@@ -131,38 +131,8 @@ public class PlayerGymMenuScript : MonoBehaviour
             {
                 this.buyStaminaLabel.gameObject.transform.parent.gameObject.SetActive(false);
             }
-            iTween.ScaleFrom(this.player_current_staminaValue.gameObject, iTween.Hash(new object[]
-                {
-                    "x",
-                    0,
-                    "y",
-                    0,
-                    "z",
-                    0,
-                    "Time",
-                    0.3f,
-                    "ignoretimescale",
-                    true,
-                    "EaseType",
-                    "easeOutBounce"
-                }));
-            iTween.ScaleTo(this.player_current_staminaValue.gameObject, iTween.Hash(new object[]
-                {
-                    "x",
-                    1,
-                    "y",
-                    1,
-                    "z",
-                    1,
-                    "Time",
-                    0.3f,
-                    "ignoretimescale",
-                    true,
-                    "EaseType",
-                    "easeOutBounce",
-                    "delay",
-                    0.4f
-                }));
+            iTween.ScaleFrom(this.player_current_staminaValue.gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "Time", 0.3f, "ignoretimescale", true, "EaseType", "easeOutBounce"));
+            iTween.ScaleTo(this.player_current_staminaValue.gameObject, iTween.Hash("x", 1, "y", 1, "z", 1, "Time", 0.3f, "ignoretimescale", true, "EaseType", "easeOutBounce", "delay", 0.4f));
             this.player_current_staminaValue.text = string.Empty + GameConstants.PLAYER_SPEED_VALUE;
             // This fill is replaced almost at once, when updateCoins reruns Starter and sets the
             // one-step-ahead value.
@@ -189,38 +159,8 @@ public class PlayerGymMenuScript : MonoBehaviour
             {
                 this.buyStrengthLabel.gameObject.transform.parent.gameObject.SetActive(false);
             }
-            iTween.ScaleFrom(this.player_current_strengthValue.gameObject, iTween.Hash(new object[]
-                {
-                    "x",
-                    0,
-                    "y",
-                    0,
-                    "z",
-                    0,
-                    "Time",
-                    0.3f,
-                    "ignoretimescale",
-                    true,
-                    "EaseType",
-                    "easeOutBounce"
-                }));
-            iTween.ScaleTo(this.player_current_strengthValue.gameObject, iTween.Hash(new object[]
-                {
-                    "x",
-                    1,
-                    "y",
-                    1,
-                    "z",
-                    1,
-                    "Time",
-                    0.3f,
-                    "ignoretimescale",
-                    true,
-                    "EaseType",
-                    "easeOutBounce",
-                    "delay",
-                    0.3f
-                }));
+            iTween.ScaleFrom(this.player_current_strengthValue.gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "Time", 0.3f, "ignoretimescale", true, "EaseType", "easeOutBounce"));
+            iTween.ScaleTo(this.player_current_strengthValue.gameObject, iTween.Hash("x", 1, "y", 1, "z", 1, "Time", 0.3f, "ignoretimescale", true, "EaseType", "easeOutBounce", "delay", 0.3f));
             this.player_current_strengthValue.text = string.Empty + GameConstants.PLAYER_ATTACK_VALUE;
             this.attackFore.fillAmount = GameConstants.PLAYER_ATTACK_VALUE / 100f;
             GameConstants.setAttack();
@@ -236,7 +176,7 @@ public class PlayerGymMenuScript : MonoBehaviour
     private void insufficientAmountPopUp()
     {
         GameConstants.neededCoins = this.difference;
-        InsufficientAmountDialogListener.AlertDialogConfirmButtonClicked += new InsufficientAmountDialogListener.OnClickEvent(this.AlertDialogConfirmButtonClicked);
+        InsufficientAmountDialogListener.AlertDialogConfirmButtonClicked += this.AlertDialogConfirmButtonClicked;
         InsufficientAmountDialogListener.descriptionText = "InSufficient Coins";
         AlertDialogManager.enableCloseButton = true;
         UnityEngine.Object.Instantiate(Resources.Load("SubMenus/InsufficientAmoutDialog"));
@@ -245,7 +185,7 @@ public class PlayerGymMenuScript : MonoBehaviour
     private void AlertDialogConfirmButtonClicked()
     {
         Debug.Log("onclick Event recieved in button listener");
-        InsufficientAmountDialogListener.AlertDialogConfirmButtonClicked -= new InsufficientAmountDialogListener.OnClickEvent(this.AlertDialogConfirmButtonClicked);
+        InsufficientAmountDialogListener.AlertDialogConfirmButtonClicked -= this.AlertDialogConfirmButtonClicked;
     }
 
     /// <summary>
@@ -289,38 +229,8 @@ public class PlayerGymMenuScript : MonoBehaviour
             {
                 this.buyKickLabel.gameObject.transform.parent.gameObject.SetActive(false);
             }
-            iTween.ScaleFrom(this.player_current_kickValue.gameObject, iTween.Hash(new object[]
-                {
-                    "x",
-                    0,
-                    "y",
-                    0,
-                    "z",
-                    0,
-                    "Time",
-                    0.3f,
-                    "ignoretimescale",
-                    true,
-                    "EaseType",
-                    "easeOutBounce"
-                }));
-            iTween.ScaleTo(this.player_current_kickValue.gameObject, iTween.Hash(new object[]
-                {
-                    "x",
-                    1,
-                    "y",
-                    1,
-                    "z",
-                    1,
-                    "Time",
-                    0.3f,
-                    "ignoretimescale",
-                    true,
-                    "EaseType",
-                    "easeOutBounce",
-                    "delay",
-                    0.4f
-                }));
+            iTween.ScaleFrom(this.player_current_kickValue.gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "Time", 0.3f, "ignoretimescale", true, "EaseType", "easeOutBounce"));
+            iTween.ScaleTo(this.player_current_kickValue.gameObject, iTween.Hash("x", 1, "y", 1, "z", 1, "Time", 0.3f, "ignoretimescale", true, "EaseType", "easeOutBounce", "delay", 0.4f));
             this.player_current_kickValue.text = string.Empty + GameConstants.PLAYER_KICK_VALUE;
             this.powerFore.fillAmount = GameConstants.PLAYER_KICK_VALUE / 100f;
             GameConstants.setKick();

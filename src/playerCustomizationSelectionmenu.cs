@@ -141,17 +141,7 @@ public class playerCustomizationSelectionmenu : MonoBehaviour
         // The logo is collapsed to zero size and then tweened back to full size, giving a pop
         // effect on each change.
         this.team1Logo.gameObject.transform.localScale = new Vector3(0f, 0f, 0f);
-        iTween.ScaleTo(this.team1Logo.gameObject, iTween.Hash(new object[]
-            {
-                "x",
-                1,
-                "y",
-                1,
-                "z",
-                1,
-                "Time",
-                0.05f
-            }));
+        iTween.ScaleTo(this.team1Logo.gameObject, iTween.Hash("x", 1, "y", 1, "z", 1, "Time", 0.05f));
         // Tournament progress is cleared on every team change, even when the player later goes
         // back to the original team.
         GameConstants.resetTournaments();
@@ -173,19 +163,7 @@ public class playerCustomizationSelectionmenu : MonoBehaviour
         ControllerScript.team1 = this.indexOfTeam1;
         ControllerScript.team1Name = this.team1Logo.spriteName;
         this.team1Logo.gameObject.transform.localScale = new Vector3(0f, 0f, 0f);
-        iTween.ScaleTo(this.team1Logo.gameObject, iTween.Hash(new object[]
-            {
-                "x",
-                1,
-                "y",
-                1,
-                "z",
-                1,
-                "Time",
-                0.05f,
-                "EaseType",
-                "easeOutBounce"
-            }));
+        iTween.ScaleTo(this.team1Logo.gameObject, iTween.Hash("x", 1, "y", 1, "z", 1, "Time", 0.05f, "EaseType", "easeOutBounce"));
         GameConstants.resetTournaments();
         this.clubName.text = ControllerScript.team1Name;
         PlayerPrefs.SetString("clubName", ControllerScript.team1Name);
@@ -212,38 +190,8 @@ public class playerCustomizationSelectionmenu : MonoBehaviour
             // ScaleFrom snaps the label to zero and grows it back. The delayed ScaleTo then makes
             // sure it ends at full size. Both ignore time scale, so they still run while the game
             // is paused.
-            iTween.ScaleFrom(this.player_current_performance.gameObject, iTween.Hash(new object[]
-                {
-                    "x",
-                    0,
-                    "y",
-                    0,
-                    "z",
-                    0,
-                    "Time",
-                    0.3f,
-                    "ignoretimescale",
-                    true,
-                    "EaseType",
-                    "easeOutBounce"
-                }));
-            iTween.ScaleTo(this.player_current_performance.gameObject, iTween.Hash(new object[]
-                {
-                    "x",
-                    1,
-                    "y",
-                    1,
-                    "z",
-                    1,
-                    "Time",
-                    0.3f,
-                    "ignoretimescale",
-                    true,
-                    "EaseType",
-                    "easeOutBounce",
-                    "delay",
-                    0.4f
-                }));
+            iTween.ScaleFrom(this.player_current_performance.gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "Time", 0.3f, "ignoretimescale", true, "EaseType", "easeOutBounce"));
+            iTween.ScaleTo(this.player_current_performance.gameObject, iTween.Hash("x", 1, "y", 1, "z", 1, "Time", 0.3f, "ignoretimescale", true, "EaseType", "easeOutBounce", "delay", 0.4f));
             this.player_current_performance.text = string.Empty + GameConstants.PLAYER_PERFORMANCE_VALUE + "%";
             this.currentPerformance.value = GameConstants.PLAYER_PERFORMANCE_VALUE / 100f;
             this.updateCoins();
@@ -273,7 +221,7 @@ public class playerCustomizationSelectionmenu : MonoBehaviour
     private void insufficientAmountPopUp()
     {
         GameConstants.neededCoins = this.difference;
-        InsufficientAmountDialogListener.AlertDialogConfirmButtonClicked += new InsufficientAmountDialogListener.OnClickEvent(this.AlertDialogConfirmButtonClicked);
+        InsufficientAmountDialogListener.AlertDialogConfirmButtonClicked += this.AlertDialogConfirmButtonClicked;
         InsufficientAmountDialogListener.descriptionText = "InSufficient Coins";
         AlertDialogManager.enableCloseButton = true;
         UnityEngine.Object.Instantiate(Resources.Load("SubMenus/InsufficientAmoutDialog"));
@@ -285,7 +233,7 @@ public class playerCustomizationSelectionmenu : MonoBehaviour
     private void AlertDialogConfirmButtonClicked()
     {
         Debug.Log("onclick Event recieved in button listener");
-        InsufficientAmountDialogListener.AlertDialogConfirmButtonClicked -= new InsufficientAmountDialogListener.OnClickEvent(this.AlertDialogConfirmButtonClicked);
+        InsufficientAmountDialogListener.AlertDialogConfirmButtonClicked -= this.AlertDialogConfirmButtonClicked;
     }
 
     /// <summary>
