@@ -28,7 +28,7 @@ public class Area : MonoBehaviour {
 
 		// The keeper's home position in its own local space; the magnitude is how far the keeper
 		// is from home.
-		RelativeWaypointPosition = goalkeeper.transform.InverseTransformPoint(goalkeeper.GetComponent<GoalKeeper>().initial_Position);
+		RelativeWaypointPosition = goalkeeper.transform.InverseTransformPoint(goalkeeper.initial_Position);
 
 
 

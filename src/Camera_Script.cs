@@ -81,7 +81,7 @@ public class Camera_Script : MonoBehaviour
             {
                 if (coregame.GetState() == CoreGame.InGameState.PLAYING)
                 {
-                    Vector3 NewCameraPosition = new Vector3(0, 0, 0);
+                    Vector3 NewCameraPosition;
                     if (ball.owner != null)
                     {
                         GameObject owner = ball.owner;
@@ -118,7 +118,7 @@ public class Camera_Script : MonoBehaviour
                          coregame.GetState() == CoreGame.InGameState.PREPARE_TO_KICK_OFF ||
                          coregame.GetState() == CoreGame.InGameState.KICK_OFF)
                 {
-                    Vector3 NewCameraPosition = new Vector3(0, 0, 0);
+                    Vector3 NewCameraPosition;
                     if (sphere.owner != null)
                     {
                         oldPos = transform.position;
@@ -153,7 +153,7 @@ public class Camera_Script : MonoBehaviour
                          coregame.GetState() == CoreGame.InGameState.PREPARE_TO_KICK_OFF ||
                          coregame.GetState() == CoreGame.InGameState.KICK_OFF)
                 {
-                    Vector3 NewCameraPosition = new Vector3(0, 0, 0);
+                    Vector3 NewCameraPosition;
                     if (sphere.owner != null)
                     {
                         oldPos = transform.position;
@@ -301,7 +301,7 @@ public class Camera_Script : MonoBehaviour
         {
             // Training mode skips all match-state framing. It keeps the fast and slow easing but
             // drops the extra 4 units of height.
-            Vector3 NewCameraPosition = new Vector3(target.position.x + targetOffsetPos.x, target.position.y + targetOffsetPos.y, target.position.z + targetOffsetPos.z);
+            Vector3 NewCameraPosition;
             if (sphere.owner != null)
             {
                 oldPos = transform.position;

@@ -21,7 +21,7 @@ public class EnvironmentCamera : MonoBehaviour
         {
             float wantedRotationAngle = target.eulerAngles.y;
             float wantedHeight = target.position.y + height;
-            Vector3 currentRotationAngle = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z);
+            Vector3 currentRotationAngle = transform.eulerAngles;
             float currentHeight = transform.position.y;
             currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
             Quaternion currentRotation = Quaternion.Euler(currentRotationAngle.x, currentRotationAngle.y, currentRotationAngle.z);
@@ -43,7 +43,7 @@ public class EnvironmentCamera : MonoBehaviour
     {
         // Start pose recorded here is where the camera returns outside the grooming menus.
         initialCameraPosition = gameObject.transform.position;
-        initialCameraAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z);
+        initialCameraAngles = transform.eulerAngles;
 
     }
 

@@ -66,7 +66,7 @@ public class HeaderMenuListener : MonoBehaviour {
 		GameObject ui = GameObject.FindGameObjectWithTag("UI");
 		if(ui!=null){
 			AdConstants.currentState = AdConstants.States.OnRewarded;
-			GameObject.FindGameObjectWithTag("UI").GetComponent<AdController> ().ChangeState ();
+			ui.GetComponent<AdController> ().ChangeState ();
 		}
 	}
 	public void homeButtonClicked(){
@@ -94,7 +94,7 @@ public class HeaderMenuListener : MonoBehaviour {
 		GameObject ui = GameObject.FindGameObjectWithTag("UI");
 		if(ui!=null){
 			AdConstants.currentState = AdConstants.States.OnMoreGames;
-			GameObject.FindGameObjectWithTag("UI").GetComponent<AdController> ().ChangeState ();
+			ui.GetComponent<AdController> ().ChangeState ();
 		}
 	}
 	public void ShowRewardVideo(){
@@ -102,7 +102,7 @@ public class HeaderMenuListener : MonoBehaviour {
 		GameObject ui = GameObject.FindGameObjectWithTag("UI");
 		if(ui!=null){
 			AdConstants.currentState = AdConstants.States.OnRewarded;
-			GameObject.FindGameObjectWithTag("UI").GetComponent<AdController> ().ChangeState ();
+			ui.GetComponent<AdController> ().ChangeState ();
 		}
 	}
 	public void EarnCoinsMenu(){

@@ -63,7 +63,7 @@ public class InsufficientAmountDialogListener : MonoBehaviour {
 		GameObject ui = GameObject.FindGameObjectWithTag("UI");
 		if(ui!=null){
 			AdConstants.currentState = AdConstants.States.OnRewarded;
-			GameObject.FindGameObjectWithTag("UI").GetComponent<AdController> ().ChangeState ();
+			ui.GetComponent<AdController> ().ChangeState ();
 		}
 		
 		MenuManager.state = MenuManager.MenuState.SELECTION_MENU;

@@ -197,7 +197,7 @@ public class MatchEndMenuScript : MonoBehaviour {
 		GameObject ui = GameObject.FindGameObjectWithTag("UI");
 		if(ui!=null){
 			AdConstants.currentState = AdConstants.States.OnRewarded;
-			GameObject.FindGameObjectWithTag("UI").GetComponent<AdController> ().ChangeState ();
+			ui.GetComponent<AdController> ().ChangeState ();
 		}
 	}
 }

@@ -54,7 +54,7 @@ public class PlayerGymMenuScript : MonoBehaviour
         if (ui != null)
         {
             AdConstants.currentState = AdConstants.States.OnPause;
-            GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+            ui.GetComponent<AdController>().ChangeState();
         }
         this.Starter();
     }
@@ -279,7 +279,7 @@ public class PlayerGymMenuScript : MonoBehaviour
     {
         // A copy of the loaded texture is assigned, and the choice is saved straight away. Each
         // call creates a new texture.
-        this.playerMat.mainTexture = (UnityEngine.Object.Instantiate(Resources.Load("Uniforms/Shirt_" + this.colorType)) as Texture2D);
+        this.playerMat.mainTexture = UnityEngine.Object.Instantiate(Resources.Load("Uniforms/Shirt_" + this.colorType)) as Texture2D;
         GameConstants.setUniformNumber(this.colorType);
     }
 

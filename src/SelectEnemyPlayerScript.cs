@@ -110,7 +110,7 @@ public class SelectEnemyPlayerScript: MonoBehaviour
             // Levels above 11 wrap with %12, so the flag, the name and the stored opponent agree.
             playerNum = GameConstants.MapLevelNo % 12;
             team2Flag.spriteName = ControllerScript.getTeamNameInt(playerNum);
-            team2Name.text = ControllerScript.getTeamNameInt(playerNum%12);
+            team2Name.text = ControllerScript.getTeamNameInt(playerNum);
             RankLabel.text = "" + playerNum;
             InstantiateEnemy();
         }

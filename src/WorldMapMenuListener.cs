@@ -222,7 +222,7 @@ public class WorldMapMenuListener : MonoBehaviour
                     // lower one is still locked.
                     GameConstants.lastCountryUnlocked = i;
                     teamLocks[i - 1].SetActive(false);
-                    teamPointer.transform.parent = teamLocks[i - 1].transform.parent.transform;
+                    teamPointer.transform.parent = teamLocks[i - 1].transform.parent;
                     // The local position is built from the lock's world position, shifted 70 units
                     // left, after reparenting; both pointer and button move with each unlocked
                     // entry, so they finish beside the last one.
@@ -231,8 +231,8 @@ public class WorldMapMenuListener : MonoBehaviour
                     {
                         // The ad button sits on the lock right after the current unlocked
                         // opponent; teamLocks[i] here is the next opponent's lock.
-                        watchVideoButtonSprite.transform.parent = teamLocks[i].transform.parent.transform;
-                        watchVideoButtonSprite.transform.localPosition = new Vector3(teamLocks[i].transform.position.x, teamLocks[i].transform.position.y, teamLocks[i].transform.position.z);
+                        watchVideoButtonSprite.transform.parent = teamLocks[i].transform.parent;
+                        watchVideoButtonSprite.transform.localPosition = teamLocks[i].transform.position;
                     }
                     else
                     {
@@ -429,12 +429,12 @@ public class WorldMapMenuListener : MonoBehaviour
                 {
                     GameConstants.lastCountryUnlocked = i;
                     teamLocks[i - 1].SetActive(false);
-                    teamPointer.transform.parent = teamLocks[i - 1].transform.parent.transform;
+                    teamPointer.transform.parent = teamLocks[i - 1].transform.parent;
                     teamPointer.transform.localPosition = new Vector3(teamLocks[i - 1].transform.position.x - 70f, teamLocks[i - 1].transform.position.y, teamLocks[i - 1].transform.position.z);
                     if (i < limit)
                     {
-                        watchVideoButtonSprite.transform.parent = teamLocks[i].transform.parent.transform;
-                        watchVideoButtonSprite.transform.localPosition = new Vector3(teamLocks[i].transform.position.x, teamLocks[i].transform.position.y, teamLocks[i].transform.position.z);
+                        watchVideoButtonSprite.transform.parent = teamLocks[i].transform.parent;
+                        watchVideoButtonSprite.transform.localPosition = teamLocks[i].transform.position;
                     }
                     else
                     {
