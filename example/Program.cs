@@ -50,8 +50,8 @@ public static class Program
         for (int i = 0; i < 30; i++) Host.Step();
         Console.WriteLine("controlled player: " + pitch.ball.inputPlayer.name + " (" + pitch.ball.inputPlayer.GetComponent<Player>().GetState() + "), chasing opponent: "
             + pitch.opponents.First(o => o.GetState() == Player.Player_State.STOLE_BALL).name + ", ball owner: " + (pitch.ball.owner ? pitch.ball.owner.name : "none"));
-        // The kick-off hands the ball to the controlled player, as the Player script (not in the
-        // first commit) would on reaching it.
+        // The kick-off hands the ball to the controlled player, as the player's movement (not
+        // here) would on reaching it.
         pitch.ball.owner = pitch.ball.inputPlayer;
         for (int i = 0; i < 30; i++) Host.Step();
         Console.WriteLine("after the kick-off to " + pitch.ball.owner.name + ": ball at " + pitch.ball.transform.position + ", carrier's capsule height "

@@ -11,8 +11,8 @@ public static class Scenes
     public static readonly string[] Continents = { "America", "Africa", "Oceania", "Asia", "Europe" };
 
     /// <summary>
-    /// The prefabs the scripts load with Resources.Load. Menus whose scripts are not in the first
-    /// commit are blank placeholders carrying the tag the scripts look for.
+    /// The prefabs the scripts load with Resources.Load. Menus whose scripts are not here are blank
+    /// placeholders carrying the tag the scripts look for.
     /// </summary>
     public static void RegisterPrefabs()
     {
@@ -306,7 +306,7 @@ public static class Scenes
     }
 
     /// <summary>
-    /// The objects a pitch holds, for the match jobs to reach.
+    /// The objects a pitch holds, for the example and the tests to reach.
     /// </summary>
     public class Pitch
     {
