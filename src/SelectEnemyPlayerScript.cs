@@ -123,7 +123,7 @@ public class SelectEnemyPlayerScript: MonoBehaviour
             InstantiateEnemy();
         }
 
-        /// loaded selected team 
+        // loaded selected team
         GameConstants.loadMySelectedTeam();
 
         team1Name.text = ControllerScript.team1Name;
@@ -161,7 +161,7 @@ public class SelectEnemyPlayerScript: MonoBehaviour
         {
             RankLabel.text = "" + playerNum;
         }
-        /// calling function to set performance of player as value.
+        // calling function to set performance of player as value.
         GameConstants.getPerformance();
        ownTeamSkills.value=GameConstants.PLAYER_PERFORMANCE_VALUE;
         ownSkillsLabel.text = (ownTeamSkills.value*100).ToString("f0")+"%";
